@@ -86,10 +86,31 @@ public class CPdiRead
 	public unsafe void* Status = null;
 	public UIntPtr TypeStatus;
 	public UInt32 LenStatus = 0;
+	bool ReqOld;
 	
 	~CPdiRead()
 	{}
 	
-	public void Process()
-	{}
+	public unsafe void Process()
+	{
+		Ndr = false;
+		Error = false;
+		if (Req && !ReqOld)
+		{
+			byte[] data;
+			UInt16 code = Plc.PdiRead(Slot, Subslot, Index, Subindex, out data);
+			if (code == 0)
+			{
+				DataCnt = (byte)Math.Min((UInt32)data.Length, LenRD);
+				for (int i = 0; i < DataCnt; i++)
+					((byte*)RD_1)[i] = data[i];
+				Ndr = true;
+			}
+			else
+				Error = true;
+			if (LenStatus >= 2)
+				*(UInt16*)Status = code;
+		}
+		ReqOld = Req;
+	}
 }
