@@ -101,7 +101,7 @@ public class CPdiRead
 			UInt16 code = Plc.PdiRead(Slot, Subslot, Index, Subindex, out data);
 			if (code == 0)
 			{
-				DataCnt = (byte)Math.Min((UInt32)data.Length, LenRD);
+				DataCnt = (byte)Math.Min(data.Length, LenRD);
 				for (int i = 0; i < DataCnt; i++)
 					((byte*)RD_1)[i] = data[i];
 				Ndr = true;
